@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+/* A marker whose position the zombie walks to. */
+public class PatrolPoint : MonoBehaviour
+{
+}
