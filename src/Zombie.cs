@@ -236,9 +236,9 @@ public class Zombie : Hazzard
         yield return new WaitForSeconds(1.0f);
         // The chase ends after each punch, so the zombie looks around for 5 seconds before
         // patrolling again.
-        stopChasing();
         agent.isStopped = false;
         stalled = false;
+        stopChasing();
     }
 
     IEnumerator lookAround() {
