@@ -16,15 +16,11 @@ public static class Program
 		return o;
 	}
 
-	static T With<T>(GameObject o) where T : Component, new() {
-		return o.AddComponent<T>();
-	}
-
 	static Switch MakeSwitch(string name, Vector3 position) {
 		GameObject o = Thing(name, position);
-		With<Renderer>(o).material = new Material(name + " material");
-		With<AudioSource>(o);
-		Switch s = With<Switch>(o);
+		o.AddComponent<Renderer>().material = new Material(name + " material");
+		o.AddComponent<AudioSource>();
+		Switch s = o.AddComponent<Switch>();
 		s.activeMaterial = new Material("lit");
 		return s;
 	}
@@ -49,7 +45,7 @@ public static class Program
 	public static void Main() {
 		GameObject player = Thing("player 1", new Vector3(0f, 0f, 0f));
 		player.tag = "Player";
-		PlayerMovement movement = With<PlayerMovement>(player);
+		PlayerMovement movement = player.AddComponent<PlayerMovement>();
 		movement.playerNumber = 1;
 		movement.isLocalPlayer = true;
 
@@ -58,24 +54,24 @@ public static class Program
 		Switch second = MakeSwitch("switch B", new Vector3(6f, 0f, 0f));
 		second.itemId = 1;
 		GameObject item = Thing("item 1", new Vector3(0f, 0f, 2f));
-		With<Collider>(item);
-		With<Grabbable>(item).itemId = 1;
+		item.AddComponent<Collider>();
+		item.AddComponent<Grabbable>().itemId = 1;
 
-		SwitchTarget target = With<SwitchTarget>(Thing("door", new Vector3(4f, 0f, 4f)));
+		SwitchTarget target = Thing("door", new Vector3(4f, 0f, 4f)).AddComponent<SwitchTarget>();
 		target.switches = new Switch[] { first, second };
 		target.model1 = Thing("closed door", target.transform.position);
 		target.model2 = Thing("open door", target.transform.position);
 
 		GameObject zombieObject = Thing("zombie", new Vector3(0f, 0f, -10f));
-		Animator animator = With<Animator>(zombieObject);
-		With<NetworkAnimator>(zombieObject);
-		With<NavMeshAgent>(zombieObject);
-		AudioSource growl = With<AudioSource>(zombieObject);
-		Zombie zombie = With<Zombie>(zombieObject);
+		Animator animator = zombieObject.AddComponent<Animator>();
+		zombieObject.AddComponent<NetworkAnimator>();
+		zombieObject.AddComponent<NavMeshAgent>();
+		AudioSource growl = zombieObject.AddComponent<AudioSource>();
+		Zombie zombie = zombieObject.AddComponent<Zombie>();
 		zombie.maxPatrolTime = 16;
 		zombie.patrolPointArray = new PatrolPoint[3];
 		for (int i = 0; i < 3; i++) {
-			zombie.patrolPointArray[i] = With<PatrolPoint>(Thing("point " + i, new Vector3(2f * i, 1f, -10f - (i % 2) * 2f)));
+			zombie.patrolPointArray[i] = Thing("point " + i, new Vector3(2f * i, 1f, -10f - (i % 2) * 2f)).AddComponent<PatrolPoint>();
 		}
 		Engine.Step(0.1f);
 
