@@ -264,8 +264,11 @@ public class Zombie : Hazzard
 
     void playZombieSound(bool isOn) {
         if (GetComponent<AudioSource>() != null) {
+            // Play would restart the clip, so a playing clip is left alone.
             if (isOn) {
-                GetComponent<AudioSource>().Play();
+                if (!GetComponent<AudioSource>().isPlaying) {
+                    GetComponent<AudioSource>().Play();
+                }
             } else {
                 GetComponent<AudioSource>().Stop();
             }

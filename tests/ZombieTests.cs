@@ -55,6 +55,7 @@ public class ZombieTests
 		Scene.Near(origin, z.transform.position);
 		Scene.Play(2f);
 		Assert.Equal(z.runspeed, agent.speed);
+		Assert.True(sound.time > 1f);
 		Assert.True(z.transform.position.x > 1f);
 		player.transform.position = new Vector3(40f, 0f, 0f);
 		Scene.Play(0.1f);
