@@ -56,9 +56,19 @@ public class Switch : Interactable
 			if (canUse(playerNumber)) {
 				// Interact returns early once an item has activated the switch, so
 				// grabbableActivated is always false here and a player can only toggle the state.
-				SetActive(!active || grabbableActivated);
+				if (isServer) {
+					SetActive(!active || grabbableActivated);
+				} else {
+					CmdSetActive(!active || grabbableActivated);
+				}
 			}
 		}
+	}
+
+	// Needs no authority: the client's player does not own the switch.
+	[Command(requiresAuthority = false)]
+	public void CmdSetActive(bool isActive) {
+		SetActive(isActive);
 	}
 			
 
