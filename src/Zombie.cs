@@ -123,7 +123,7 @@ public class Zombie : Hazzard
         if (collision.gameObject.tag == "Player")
         {
            
-            PlayerMovement p = ((PlayerMovement)collision.gameObject.GetComponent(typeof(PlayerMovement)));
+            PlayerMovement p = collision.gameObject.GetComponent<PlayerMovement>();
             // Only the player's own client handles the hit, so each player is respawned once, by
             // the machine that controls them.
             if (!p.isLocalPlayer)
